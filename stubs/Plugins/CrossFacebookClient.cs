@@ -43,9 +43,6 @@ namespace Plugin.FacebookClient
 
         public Task<FacebookResponse<string>> RequestUserDataAsync(string[] fields, string[] permissions)
         {
-            if (!IsLoggedIn)
-                return Task.FromResult(new FacebookResponse<string>(FacebookActionStatus.Unauthorized, null, "Not logged in"));
-
             var account = new Dictionary<string, string>();
             Read(account);
             var pairs = fields.Where(account.ContainsKey)
